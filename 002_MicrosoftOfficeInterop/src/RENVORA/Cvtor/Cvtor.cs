@@ -232,9 +232,7 @@ namespace RENVORA.Cvtor
                     // Pages are zero-based, so file suffixes run from _page_0 to
                     // _page_(PageCount-1).
                     int convertPageNum = pdfFile.PageCount;
-                    // Built with a backslash literal, unlike the XPS path, so the separator stays
-                    // Windows-only.
-                    string fileName = destFolder + "\\" + Path.GetFileNameWithoutExtension(sourceFilePath);
+                    string fileName = Path.Combine(destFolder, Path.GetFileNameWithoutExtension(sourceFilePath));
                     for (int i = startPageNum; i < convertPageNum; i++)
                     {
                         // Renders at 150 dpi; an A4 page gives about 1240 by 1754 pixels.
@@ -263,28 +261,26 @@ namespace RENVORA.Cvtor
                     if (!Directory.Exists(destFolder)){
                         Directory.CreateDirectory(destFolder);
                     }
-                    FixedDocumentSequence sequence;
-                    // The sequence is taken while the package is open and is still used for paging
-                    // after the using block closes it.
+                    // The pages are rendered while the package is open.
                     using (XpsDocument document = new XpsDocument(sourceFilePath, FileAccess.Read)){
-                        sequence = document.GetFixedDocumentSequence();
-                    }
-                    string fileName = Path.GetFileNameWithoutExtension(sourceFilePath);
-                    DocumentPaginator paginator = sequence.DocumentPaginator;
-                    for (int i = 0; i < paginator.PageCount; ++i){
-                        Visual visual = paginator.GetPage(i).Visual;
-                        var visualElement = (FrameworkElement)visual;
-                        // Renders at 96 dpi, so one WPF unit is one pixel; fractional sizes are
-                        // truncated, e.g. 816.5 becomes 816.
-                        RenderTargetBitmap bitmap = new RenderTargetBitmap((int)visualElement.ActualWidth, (int)visualElement.ActualHeight, 96, 96, PixelFormats.Default);
-                        bitmap.Render(visualElement);
-                        PngBitmapEncoder encoder = new PngBitmapEncoder();
-                        encoder.Frames.Add(BitmapFrame.Create(bitmap));
-                        // Same naming scheme as the PDF path, but with a lowercase ".png"
-                        // extension.
-                        string path = Path.Combine(destFolder, fileName) + "_page_" + i + ".png";
-                        using (Stream fileStream = File.Create(path)){
-                            encoder.Save(fileStream);
+                        FixedDocumentSequence sequence = document.GetFixedDocumentSequence();
+                        string fileName = Path.GetFileNameWithoutExtension(sourceFilePath);
+                        DocumentPaginator paginator = sequence.DocumentPaginator;
+                        for (int i = 0; i < paginator.PageCount; ++i){
+                            Visual visual = paginator.GetPage(i).Visual;
+                            var visualElement = (FrameworkElement)visual;
+                            // Renders at 96 dpi, so one WPF unit is one pixel; fractional sizes are
+                            // truncated, e.g. 816.5 becomes 816.
+                            RenderTargetBitmap bitmap = new RenderTargetBitmap((int)visualElement.ActualWidth, (int)visualElement.ActualHeight, 96, 96, PixelFormats.Default);
+                            bitmap.Render(visualElement);
+                            PngBitmapEncoder encoder = new PngBitmapEncoder();
+                            encoder.Frames.Add(BitmapFrame.Create(bitmap));
+                            // Same naming scheme as the PDF path, but with a lowercase ".png"
+                            // extension.
+                            string path = Path.Combine(destFolder, fileName) + "_page_" + i + ".png";
+                            using (Stream fileStream = File.Create(path)){
+                                encoder.Save(fileStream);
+                            }
                         }
                     }
                 }

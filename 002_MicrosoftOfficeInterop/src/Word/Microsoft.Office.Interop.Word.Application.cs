@@ -1,0 +1,12 @@
+namespace Microsoft.Office.Interop.Word
+{
+	using System.Runtime.InteropServices;
+
+	/// <summary>
+	/// Application
+	/// </summary>
+	[ComImport, TypeIdentifier, Guid("00020970-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
+	public interface Application : _Application
+	{
+	}
+}

@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// The application is its own Workbooks collection.
     /// </summary>
-    public class ApplicationClass : Application, Workbooks
+    internal class ApplicationClass : Application, Workbooks
     {
         private readonly List<Workbook> workbooks = new List<Workbook>();
 
@@ -35,7 +35,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    public class WorkbookClass : Workbook
+    internal class WorkbookClass : Workbook
     {
         private readonly string path;
 

@@ -9,7 +9,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     /// <summary>
     /// The application is its own Presentations collection.
     /// </summary>
-    public class ApplicationClass : Application, Presentations
+    internal class ApplicationClass : Application, Presentations
     {
         private readonly List<Presentation> presentations = new List<Presentation>();
 
@@ -36,7 +36,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         }
     }
 
-    public class PresentationClass : Presentation
+    internal class PresentationClass : Presentation
     {
         private readonly string path;
 

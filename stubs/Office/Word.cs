@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>
     /// The application is its own Documents collection.
     /// </summary>
-    public class ApplicationClass : Application, Documents
+    internal class ApplicationClass : Application, Documents
     {
         private readonly List<Document> documents = new List<Document>();
 
@@ -42,7 +42,7 @@ namespace Microsoft.Office.Interop.Word
         }
     }
 
-    public class DocumentClass : Document
+    internal class DocumentClass : Document
     {
         private readonly string templatePath;
 

@@ -308,9 +308,10 @@ namespace Album
                 page.Children.Add(uiElem);
 
                 uiElem.SetValue(FrameworkElement.WidthProperty, pageElemWidth);
+                uiElem.SetValue(FrameworkElement.HeightProperty, pageElemWidth);
 
-                // Slots run row by row: with 3 columns, slot 4 is row 1, column 1. The row pitch
-                // uses the width because cells are square; only Width is set on the element.
+                // Slots run row by row: with 3 columns, slot 4 is row 1, column 1. Cells are square:
+                // the element gets pageElemWidth as both Width and Height, which is also the row pitch.
                 double top = pageTopMargin + pageIndex / pageElemColumnCount * (pageElemRowSpace + pageElemWidth);
                 double left = pageLeftMargin + pageIndex % pageElemColumnCount * (pageElemColumnSpace + pageElemWidth);
 
@@ -337,7 +338,7 @@ namespace Album
                 ellipse.Width = 10;
                 ellipse.Height = 10;
 
-                if (i > 0)
+                if (i != currentPageIndex)
                 {
                     ellipse.Fill = pageCodeNormalBrush;
                 }

@@ -62,6 +62,34 @@ namespace RENVORA.Cvtor.Tests
         }
 
         [Fact]
+        public void ToXpsAndToImage_MatchAnUpperCaseExtension()
+        {
+            string document = Path.Combine(workFolder, "upper.DOCX");
+            File.Copy(copyFixture("sample.docx"), document);
+            string pdf = Path.Combine(workFolder, "upper.PDF");
+            File.Copy(copyFixture("sample.pdf"), pdf);
+            string destFolder = Path.Combine(workFolder, "pages");
+
+            Assert.True(File.Exists(Cvtor.ToXps(document)));
+            Cvtor.ToImage(pdf, destFolder);
+
+            Assert.Equal(2, Directory.GetFiles(destFolder).Length);
+        }
+
+        [Theory]
+        [InlineData("broken.docx")]
+        [InlineData("broken.xlsx")]
+        [InlineData("broken.pptx")]
+        public void ToXps_ThrowsWhenTheExportFailsAndAnOlderXpsLiesBeside(string name)
+        {
+            string source = Path.Combine(workFolder, name);
+            File.WriteAllText(source, "PK\u0003\u0004 truncated");
+            File.WriteAllText(Path.Combine(workFolder, "broken.xps"), "older output");
+
+            Assert.ThrowsAny<Exception>(() => Cvtor.ToXps(source));
+        }
+
+        [Fact]
         public void ToImage_WritesEachPdfPageAsAPngAt150Dpi()
         {
             string source = copyFixture("sample.pdf");
@@ -91,6 +119,15 @@ namespace RENVORA.Cvtor.Tests
             Cvtor.ToImage(Path.Combine(workFolder, "missing.pdf"), destFolder);
 
             Assert.False(Directory.Exists(destFolder));
+        }
+
+        [Fact]
+        public void ToImage_ThrowsForAnUnreadablePdf()
+        {
+            string source = Path.Combine(workFolder, "broken.pdf");
+            File.WriteAllText(source, "not a PDF");
+
+            Assert.ThrowsAny<Exception>(() => Cvtor.ToImage(source, Path.Combine(workFolder, "pages")));
         }
     }
 }

@@ -26,9 +26,8 @@ namespace RENVORA.Cvtor
                 // extension, overwriting any file already there.
                 string destFolderPath = Path.GetDirectoryName(sourceFilePath);
                 string destFilePath = Path.ChangeExtension(sourceFilePath, ".xps");
-                string extension = Path.GetExtension(sourceFilePath);
-                // Extension matching is case-sensitive, so ".DOCX" or ".Pdf" matches no list and
-                // nothing gets converted.
+                // Lower-cased, so ".DOCX" matches the same list as ".docx".
+                string extension = Path.GetExtension(sourceFilePath).ToLower();
                 if (wordExtensions.Contains(extension)){
                     wordToXps(sourceFilePath, destFilePath);
                 }
@@ -38,8 +37,8 @@ namespace RENVORA.Cvtor
                 else if (powerpointExtensions.Contains(extension)){
                     pptToXps(sourceFilePath, destFilePath);
                 }
-                // The path is returned even when the extension matched no list or the export
-                // failed inside a helper, so callers cannot assume the file exists.
+                // The path is returned even when the extension matched no list, so callers
+                // cannot assume the file exists; a failed export throws instead.
                 return destFilePath;
             }
             // Null only when the source file is missing; ToImage then passes this null on, and
@@ -93,9 +92,10 @@ namespace RENVORA.Cvtor
                     ref myNull);
             }
             catch (Exception ex) {
-                // Errors are swallowed, so a failed export gives no signal beyond a missing output
-                // file.
+                // The error goes on to the caller once finally has closed Word, so a failed export
+                // is not taken for a written file.
                 string msg = ex.Message;
+                throw;
             }
             finally
             {
@@ -143,6 +143,7 @@ namespace RENVORA.Cvtor
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                throw;
             }
             finally
             {
@@ -180,6 +181,7 @@ namespace RENVORA.Cvtor
             catch (Exception ex)
             {
                 string msg = ex.Message;
+                throw;
             }
             finally
             {
@@ -201,10 +203,10 @@ namespace RENVORA.Cvtor
 
         #region convertToImage
         /// <summary>
-        /// Dispatch is by exact lowercase extension; anything else goes through XPS first.
+        /// Dispatch is by extension in any case; anything else goes through XPS first.
         /// </summary>
         public static void ToImage(string sourceFilePath, string destFolder){
-            string extension = Path.GetExtension(sourceFilePath);
+            string extension = Path.GetExtension(sourceFilePath).ToLower();
             if(extension==".pdf"){
                 pdfToImage(sourceFilePath, destFolder);
                 return;
@@ -245,7 +247,7 @@ namespace RENVORA.Cvtor
                     }
                 }
                 catch (Exception){
-
+                    throw;
                 }
             }
         }
@@ -286,6 +288,7 @@ namespace RENVORA.Cvtor
                 }
                 catch (Exception ex){
                     string msg = ex.Message;
+                    throw;
                 }
             }
         }

@@ -111,8 +111,9 @@ namespace Album
 
 
                 // Cover is matched against GetDirectories results by exact string comparison, so
-                // both must spell the path the same way.
-                string CoverPath = sourceDir + "\\Cover";
+                // both must spell the path the same way; Path.Combine adds no second separator
+                // after a trailing backslash such as "D:\".
+                string CoverPath = System.IO.Path.Combine(sourceDir, "Cover");
                 // 尝试寻找封面
                 if (Directory.Exists(CoverPath))
                 {
@@ -123,7 +124,15 @@ namespace Album
                     {
                         if (isPictureFile(files[i]))
                         {
-                            SetFrontPage(files[i]);
+                            // A picture that cannot be decoded leaves the cover blank, and the
+                            // album still loads.
+                            try
+                            {
+                                SetFrontPage(files[i]);
+                            }
+                            catch (Exception)
+                            {
+                            }
                             break;
                         }
                     }
@@ -221,7 +230,7 @@ namespace Album
             {
                 // The whole file is read into memory and decoded with OnLoad from a MemoryStream.
                 // The picture file is closed before decoding.
-                BinaryReader binaryReader = new BinaryReader(File.Open(source, FileMode.Open));
+                BinaryReader binaryReader = new BinaryReader(File.Open(source, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
                 FileInfo fileInfo = new FileInfo(source);
                 byte[] pic = binaryReader.ReadBytes((int)fileInfo.Length);
                 binaryReader.Close();

@@ -253,7 +253,7 @@ namespace Album
         {
             if (File.Exists(absoluteLogoPath))
             {
-                BinaryReader reader = new BinaryReader(File.Open(absoluteLogoPath, FileMode.Open));
+                BinaryReader reader = new BinaryReader(File.Open(absoluteLogoPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
                 FileInfo fi = new FileInfo(absoluteLogoPath);
                 byte[] imageBytes = reader.ReadBytes((int)fi.Length);
                 reader.Close();
@@ -765,16 +765,18 @@ namespace Album
                 mediaPlay.Visibility = Visibility.Hidden;
             }
             // Preloads the new right-hand neighbour off the UI thread, wrapping past the end. With
-            // 5 items and the new index at 4, this loads index 0.
+            // 5 items and the new index at 4, this loads index 0. The slot and index are taken
+            // now, so a quicker next swipe cannot move them before the load runs.
+            MediaControl slotRight = imgRight;
+            int indexRight = showingMediaIndex + 1;
+            if (indexRight == loadedMedia)
+            {
+                indexRight = 0;
+            }
             System.Threading.ThreadPool.QueueUserWorkItem(
               o =>
               {
-                  int indexRight = showingMediaIndex + 1;
-                  if (indexRight == loadedMedia)
-                  {
-                      indexRight = 0;
-                  }
-                  setMediaByIndex(imgRight, indexRight);
+                  setMediaByIndex(slotRight, indexRight);
               }
             );
         }
@@ -813,15 +815,17 @@ namespace Album
                 mediaPlay.Visibility = Visibility.Hidden;
             }
             // Preloads the new left-hand neighbour off the UI thread, wrapping below zero. With 5
-            // items and the new index at 0, this loads index 4.
+            // items and the new index at 0, this loads index 4. The slot and index are taken now,
+            // as in sbMoveLeft_Completed.
+            MediaControl slotLeft = imgLeft;
+            int indexLeft = showingMediaIndex - 1;
+            if (indexLeft == -1)
+            {
+                indexLeft = loadedMedia - 1;
+            }
             System.Threading.ThreadPool.QueueUserWorkItem(
                 (o)=>{
-                    int indexLeft = showingMediaIndex - 1;
-                    if (indexLeft == -1)
-                    {
-                        indexLeft = loadedMedia - 1;
-                    }
-                    setMediaByIndex(imgLeft, indexLeft);
+                    setMediaByIndex(slotLeft, indexLeft);
                 }
             );
         }
@@ -1034,11 +1038,12 @@ namespace Album
 
         /// <summary>
         /// Saving overwrites the shown file with the strokes baked in, so they can no longer be
-        /// erased afterwards. Cancelling keeps the strokes on the ink canvas.
+        /// erased afterwards. Cancelling keeps the strokes on the ink canvas, and notes over a
+        /// video or audio item are not saved.
         /// </summary>
         private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            if (inkCanvas.Strokes.Count > 0)
+            if (inkCanvas.Strokes.Count > 0 && isPictureFile(mediaFilePathList[showingMediaIndex]))
             {
                 MessageBoxResult result = MessageBox.Show("标记保存后将无法擦除，是否将标记保存至图片？", "提示", MessageBoxButton.OKCancel);
                 if (result == MessageBoxResult.OK)
@@ -1068,8 +1073,9 @@ namespace Album
 
         /// <summary>
         /// Flattens the on-screen notes into the photo file itself. Only paths with a picture
-        /// extension are written; for any other path nothing happens and the strokes stay. The
-        /// output is always a 1920x1080 frame on a white background.
+        /// extension are written, in the format that the extension names; for any other path
+        /// nothing happens and the strokes stay. The output is always a 1920x1080 frame on a white
+        /// background.
         /// </summary>
         private void saveInkToImage(Microsoft.Surface.Presentation.Controls.SurfaceInkCanvas inkCanvas, string backgroundImagePath, string savingPath)
         {
@@ -1126,7 +1132,14 @@ namespace Album
                 using (FileStream fileStream = new FileStream(savingPath, FileMode.Create, FileAccess.Write))
                 {
 
-                    BmpBitmapEncoder encoder = new BmpBitmapEncoder();
+                    BitmapEncoder encoder = new BmpBitmapEncoder();
+                    string extension = System.IO.Path.GetExtension(savingPath).ToLower();
+                    if (extension == ".png")
+                        encoder = new PngBitmapEncoder();
+                    else if (extension == ".jpg" || extension == ".jpeg")
+                        encoder = new JpegBitmapEncoder();
+                    else if (extension == ".gif")
+                        encoder = new GifBitmapEncoder();
                     encoder.Frames.Add(BitmapFrame.Create(rtb));
                     encoder.Save(fileStream);
                     fileStream.Close();

@@ -134,8 +134,8 @@ namespace Album
 
         /// <summary>
         /// True while no load is running, or once a stop has been asked. The UI thread sets it from
-        /// the buttons; the worker reads it before each page and sets it again when it stops or
-        /// finishes.
+        /// the buttons; the worker reads it before each file and page and sets it again when it
+        /// stops or finishes.
         /// </summary>
         private bool isLoadDocStopped = true;
 
@@ -191,7 +191,7 @@ namespace Album
             {
                 // The file is read into memory and closed before the bitmap is built, so the image
                 // holds no handle on the logo file. A missing file leaves the image as it was.
-                BinaryReader binR = new BinaryReader(File.Open(absoluteLogoPath, FileMode.Open));
+                BinaryReader binR = new BinaryReader(File.Open(absoluteLogoPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
                 FileInfo info = new FileInfo(absoluteLogoPath);
                 byte[] logoByte = binR.ReadBytes((int)info.Length);
                 binR.Close();
@@ -303,6 +303,10 @@ namespace Album
                     string[] srcPaths = fi.FileNames;
                     lbConvertingInfo.Text = "加载中，请耐心等待...";
                     this.InvalidateVisual();
+                    // Cleared before the worker starts, so its first page check sees the load as
+                    // running. A cancelled dialog leaves the button as it was.
+                    isLoadDocStopped = false;
+                    btnLoadDocuments.Content = "停止装载";
                     ParameterizedThreadStart ds = new ParameterizedThreadStart(convertFiles);
                     Thread t = new Thread(ds);
                     // The worker needs a single-threaded apartment. xpsToImage builds WPF objects
@@ -311,15 +315,11 @@ namespace Album
                     t.SetApartmentState(ApartmentState.STA);
                     t.Start(srcPaths);
                 }
-
-
-                isLoadDocStopped = false;
-                btnLoadDocuments.Content = "停止装载";
             }
             else
             {
                 // This only raises the flag. The worker notices it before its next page, reports
-                // the stop and leaves the current file.
+                // the stop and leaves the current file and those after it.
                 isLoadDocStopped = true;
                 btnLoadDocuments.Content = "装载文档";
 
@@ -332,6 +332,11 @@ namespace Album
             string[] srcPaths = param as string[];
             foreach (string srcPath in srcPaths)
             {
+                // A stop also skips the files not yet started, so no empty album folders are made.
+                if (this.isLoadDocStopped)
+                {
+                    break;
+                }
                 // Each source file gets its own subfolder named after the file without its
                 // extension. If that name is taken, a three-digit counter is appended until a free
                 // name is found: with "Report" existing, the result is "Report000", then
@@ -356,7 +361,11 @@ namespace Album
                 ToImage(srcPath, dstDir);
             }
             // Marks the load as over so the next click of the load button opens the file dialog
-            // again.
+            // again, and gives the button back its load label.
+            this.Dispatcher.Invoke((System.Action)delegate ()
+            {
+                btnLoadDocuments.Content = "装载文档";
+            });
             this.isLoadDocStopped = true;
 
         }
@@ -366,7 +375,7 @@ namespace Album
             // selected file.
             try
             {
-                string extension = System.IO.Path.GetExtension(sourceFilePath);
+                string extension = System.IO.Path.GetExtension(sourceFilePath).ToLower();
                 if (extension == ".pdf")
                 {
                     pdfToImage(sourceFilePath, destFolder);
@@ -418,7 +427,7 @@ namespace Album
             {
                 string sourceDir = System.IO.Path.GetDirectoryName(sourceFilePath);
                 string destFilePath = System.IO.Path.ChangeExtension(sourceFilePath, ".xps");
-                string extension = System.IO.Path.GetExtension(sourceFilePath);
+                string extension = System.IO.Path.GetExtension(sourceFilePath).ToLower();
                 if (wordExtensions.Contains(extension))
                 {
                     this.wordToXps(sourceFilePath, destFilePath);
@@ -608,7 +617,7 @@ namespace Album
 
                 string sourceDir = System.IO.Path.GetDirectoryName(sourceFilePath);
                 string destFilePath = System.IO.Path.ChangeExtension(sourceFilePath, ".pdf");
-                string extension = System.IO.Path.GetExtension(sourceFilePath);
+                string extension = System.IO.Path.GetExtension(sourceFilePath).ToLower();
                 if (wordExtensions.Contains(extension))
                 {
                     this.wordToPdf(sourceFilePath, destFilePath);
@@ -787,7 +796,7 @@ namespace Album
 
                             this.Dispatcher.Invoke((System.Action)delegate ()
                             {
-                                lbConvertingInfo.Text = "文件：" + System.IO.Path.GetFileNameWithoutExtension(sourceFilePath) + " 的加载被停止,共 " + pdfFile.PageCount + " 页,已加载 " + (i + 1) + " 页";
+                                lbConvertingInfo.Text = "文件：" + System.IO.Path.GetFileNameWithoutExtension(sourceFilePath) + " 的加载被停止,共 " + pdfFile.PageCount + " 页,已加载 " + i + " 页";
                             });
                             this.isLoadDocStopped = true;
                             return ;
@@ -877,7 +886,7 @@ namespace Album
                             {
                                 this.Dispatcher.Invoke((System.Action)delegate ()
                                 {
-                                    lbConvertingInfo.Text = "文件：" + System.IO.Path.GetFileNameWithoutExtension(sourceFilePath) + " 的加载被停止,共 " + paginator.PageCount + " 页,已加载 " + (i + 1) + " 页";
+                                    lbConvertingInfo.Text = "文件：" + System.IO.Path.GetFileNameWithoutExtension(sourceFilePath) + " 的加载被停止,共 " + paginator.PageCount + " 页,已加载 " + i + " 页";
 
                                 });
                                 this.isLoadDocStopped = true;

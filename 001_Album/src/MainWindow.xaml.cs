@@ -210,6 +210,9 @@ namespace Album
                 {
                     psAlbums.IsLocked = false;
                     lbInfomation.Visibility = Visibility.Hidden;
+                    // The saved value too, so going back from a nested level does not show the
+                    // label again.
+                    lbInfoOldVisibility = Visibility.Hidden;
                 }
             }
             // A full collection runs after every album. The second Collect reclaims objects whose
@@ -305,8 +308,10 @@ namespace Album
             {
 
                 AlbumCard card = sender as AlbumCard;
-                // Saved so the back button can restore the label when leaving the nested level.
-                lbInfoOldVisibility = lbInfomation.Visibility;
+                // Saved only when leaving the root level, so the back button can restore the label
+                // there.
+                if (albumCardStack.Count == 1)
+                    lbInfoOldVisibility = lbInfomation.Visibility;
                 lbInfomation.Visibility = Visibility.Hidden;
                 albumPageCanvas.Children.Clear();
                 // Subfolders take precedence. A card opens its page only when it has no
@@ -407,7 +412,7 @@ namespace Album
                         try
                         {
                             // These paths are relative to the current directory, as is the startup
-                            // logo path. Copy failures are only written to the console, and the
+                            // logo path. A copy failure is shown in a message box, and the other
                             // settings are still saved.
                             if (!Directory.Exists("Images"))
                                 Directory.CreateDirectory("Images");
@@ -415,7 +420,7 @@ namespace Album
                         }
                         catch (Exception exp)
                         {
-                            Console.WriteLine(exp.Message);
+                            MessageBox.Show("专辑logo保存失败：" + exp.Message, "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
                         }
                     }
                     
@@ -431,7 +436,7 @@ namespace Album
                         }
                         catch (Exception exp)
                         {
-                            Console.WriteLine(exp.Message);
+                            MessageBox.Show("主页logo保存失败：" + exp.Message, "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
                         }
                     }
                     if (config.IsUpsideDownEnabled)
@@ -467,7 +472,7 @@ namespace Album
             {
                 // The image is decoded from an in-memory copy, so the file is not held open. This
                 // lets File.Copy overwrite logo-mainPage.png while it is displayed.
-                BinaryReader br = new BinaryReader(File.Open(absoluteLogoPath, FileMode.Open));
+                BinaryReader br = new BinaryReader(File.Open(absoluteLogoPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
                 FileInfo fileInfo = new FileInfo(absoluteLogoPath);
 
                 byte[] imgByteArray = br.ReadBytes((int)fileInfo.Length);
@@ -519,12 +524,12 @@ namespace Album
                 List<UIElement> currentFolders = albumCardStack.Pop();
                 albumCardStack.Push(currentFolders);
                 psAlbums.SetSource(currentFolders);
-                lbInfomation.Visibility = lbInfoOldVisibility;
 
 
-                // Back at the root, the back button is hidden again.
+                // Back at the root, the label is restored and the back button is hidden again.
                 if (albumCardStack.Count == 1)
                 {
+                    lbInfomation.Visibility = lbInfoOldVisibility;
                     System.Windows.Media.Animation.Storyboard sb = this.Resources["albumBackHide"] as System.Windows.Media.Animation.Storyboard;
                     sb.Begin();
                 }

@@ -45,6 +45,8 @@ namespace Album
             bi.UriSource = new Uri(source, UriKind.Absolute);
             bi.CacheOption = BitmapCacheOption.OnLoad;
             bi.EndInit();
+            isImage = true;
+            mediaElem.Source = null;
             image.Source = bi;
             GC.Collect();
             GC.WaitForFullGCComplete();

@@ -559,7 +559,6 @@ namespace Album
                         Canvas.SetLeft(page2, Canvas.GetLeft(page2) + deltaX / 5);
                         Canvas.SetLeft(page3, Canvas.GetLeft(page3) + deltaX / 5);
                     }
-                    // With no pages there is nothing to drag, as in page_ManipulationDelta.
                     else if (totalPageCount > 1)
                     {
                         double left = Canvas.GetLeft(pageMiddle);

@@ -1050,7 +1050,17 @@ namespace Album
                 {
                     string path = mediaFilePathList[showingMediaIndex];
                     ImageSource imgSource = imgMiddle.ImageSource;
-                    saveInkToImage(inkCanvas, path, path);
+                    // A photo that cannot be rewritten, such as a read-only file, keeps its notes
+                    // on the ink canvas.
+                    try
+                    {
+                        saveInkToImage(inkCanvas, path, path);
+                    }
+                    catch (Exception exp)
+                    {
+                        MessageBox.Show("标记保存失败：" + exp.Message, "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        return;
+                    }
                     imgMiddle.Clear();
                     mediaCache.Remove(showingMediaIndex);
                     // Reloads from the rewritten file with OnLoad, so the pixels are read at once

@@ -406,7 +406,7 @@ namespace Album
 
                     }
                 }
-            }catch(Exception e)
+            }catch(Exception)
             {
                 
             }
@@ -425,7 +425,6 @@ namespace Album
         {
             if (System.IO.File.Exists(sourceFilePath))
             {
-                string sourceDir = System.IO.Path.GetDirectoryName(sourceFilePath);
                 string destFilePath = System.IO.Path.ChangeExtension(sourceFilePath, ".xps");
                 string extension = System.IO.Path.GetExtension(sourceFilePath).ToLower();
                 if (wordExtensions.Contains(extension))
@@ -498,12 +497,10 @@ namespace Album
 
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // A failed export is not reported from here. The caller learns of it only through
                 // the missing output file.
-                string s = e.Message;
-
             }
             finally
             {
@@ -550,10 +547,8 @@ namespace Album
              
                
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
-
             }
             finally
             {
@@ -584,9 +579,8 @@ namespace Album
                
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
             }
             finally
             {
@@ -615,7 +609,6 @@ namespace Album
             {
               
 
-                string sourceDir = System.IO.Path.GetDirectoryName(sourceFilePath);
                 string destFilePath = System.IO.Path.ChangeExtension(sourceFilePath, ".pdf");
                 string extension = System.IO.Path.GetExtension(sourceFilePath).ToLower();
                 if (wordExtensions.Contains(extension))
@@ -656,10 +649,8 @@ namespace Album
 
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
-
             }
             finally
             {
@@ -696,10 +687,8 @@ namespace Album
                     ExcelApp.XlFixedFormatQuality.xlQualityStandard, true, true, Type.Missing, Type.Missing, false, Type.Missing);
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
-
             }
             finally
             {
@@ -724,10 +713,8 @@ namespace Album
                 MsoTriState.msoFalse, null, PowerPoint.PpPrintRangeType.ppPrintAll, String.Empty, true, true, true, true, false
                 , Type.Missing);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
-
             }
             finally
             {

@@ -24,7 +24,6 @@ namespace RENVORA.Cvtor
             if (File.Exists(sourceFilePath)){
                 // Output always sits beside the source, with the same base name and an .xps
                 // extension, overwriting any file already there.
-                string destFolderPath = Path.GetDirectoryName(sourceFilePath);
                 string destFilePath = Path.ChangeExtension(sourceFilePath, ".xps");
                 // Lower-cased, so ".DOCX" matches the same list as ".docx".
                 string extension = Path.GetExtension(sourceFilePath).ToLower();
@@ -91,10 +90,9 @@ namespace RENVORA.Cvtor
                     Convert.ToBoolean(docStructureTags), Convert.ToBoolean(bitmapMissingFonts), Convert.ToBoolean(useISO19005_1),
                     ref myNull);
             }
-            catch (Exception ex) {
+            catch (Exception) {
                 // The error goes on to the caller once finally has closed Word, so a failed export
                 // is not taken for a written file.
-                string msg = ex.Message;
                 throw;
             }
             finally
@@ -140,9 +138,8 @@ namespace RENVORA.Cvtor
                 // OpenAfterPublish is false.
                 workBook.ExportAsFixedFormat(Microsoft.Office.Interop.Excel.XlFixedFormatType.xlTypeXPS, destFilePath, XlFixedFormatQuality.xlQualityStandard, true, true, Type.Missing, Type.Missing, false, Type.Missing);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string msg = ex.Message;
                 throw;
             }
             finally
@@ -178,9 +175,8 @@ namespace RENVORA.Cvtor
                 // ppPrintAll.
                 presentation.ExportAsFixedFormat(destFilePath, PpFixedFormatType.ppFixedFormatTypeXPS, PpFixedFormatIntent.ppFixedFormatIntentPrint, Microsoft.Office.Core.MsoTriState.msoFalse, PpPrintHandoutOrder.ppPrintHandoutVerticalFirst, PpPrintOutputType.ppPrintOutputSlides, Microsoft.Office.Core.MsoTriState.msoFalse, null, PpPrintRangeType.ppPrintAll, string.Empty, true, true, true, true, false, Type.Missing);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string msg = ex.Message;
                 throw;
             }
             finally
@@ -286,8 +282,7 @@ namespace RENVORA.Cvtor
                         }
                     }
                 }
-                catch (Exception ex){
-                    string msg = ex.Message;
+                catch (Exception){
                     throw;
                 }
             }

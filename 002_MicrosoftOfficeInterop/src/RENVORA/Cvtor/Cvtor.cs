@@ -66,29 +66,18 @@ namespace RENVORA.Cvtor
                 application = new Microsoft.Office.Interop.Word.Application();
                 Object sourcePath = sourceFilePath;
                 // Missing.Value makes COM use the default for each optional ref argument.
-                Object myNull = System.Reflection.Missing.Value;
-                Object format = WdExportFormat.wdExportFormatXPS;
-                Object optimizeFor = WdExportOptimizeFor.wdExportOptimizeForPrint;
-                Object range = WdExportRange.wdExportAllDocument;
-                // From and To are read only when the range is wdExportFromTo, so zero is harmless
-                // with wdExportAllDocument.
-                Object from = 0, to = 0;
-                Object item = WdExportItem.wdExportDocumentContent;
-                Object includeDocProps = true;
-                Object keepIRM = true;
-                Object createBookmarks = WdExportCreateBookmarks.wdExportCreateNoBookmarks;
-                Object docStructureTags = true;
-                Object bitmapMissingFonts = true;
-                Object useISO19005_1 = false;
+                Object missing = System.Reflection.Missing.Value;
                 // Add with the source as Template creates a new document based on the file rather
                 // than opening it, so the original is never touched.
-                application.Documents.Add(ref sourcePath, ref myNull, ref myNull, ref myNull);
+                application.Documents.Add(ref sourcePath, ref missing, ref missing, ref missing);
                 // Depends on the document just added being the active one in this fresh instance.
                 doc = application.ActiveDocument;
-                doc.ExportAsFixedFormat(destFilePath, (WdExportFormat)format, false, (WdExportOptimizeFor)optimizeFor, (WdExportRange)range, Convert.ToInt32(from), Convert.ToInt32(to),
-                    (WdExportItem)item, Convert.ToBoolean(includeDocProps), Convert.ToBoolean(keepIRM), (WdExportCreateBookmarks)createBookmarks,
-                    Convert.ToBoolean(docStructureTags), Convert.ToBoolean(bitmapMissingFonts), Convert.ToBoolean(useISO19005_1),
-                    ref myNull);
+                // From and To are read only when the range is wdExportFromTo, so zero is harmless
+                // with wdExportAllDocument.
+                doc.ExportAsFixedFormat(destFilePath, WdExportFormat.wdExportFormatXPS, false, WdExportOptimizeFor.wdExportOptimizeForPrint, WdExportRange.wdExportAllDocument, 0, 0,
+                    WdExportItem.wdExportDocumentContent, true, true, WdExportCreateBookmarks.wdExportCreateNoBookmarks,
+                    true, true, false,
+                    ref missing);
             }
             catch (Exception) {
                 // The error goes on to the caller once finally has closed Word, so a failed export

@@ -201,8 +201,8 @@ namespace RENVORA.Cvtor
                 return;
             }
             // The XPS file is left on disk next to the source after the images are made.
-            string destSourceFilePath = ToXps(sourceFilePath);
-            xpsToImage(destSourceFilePath, destFolder);
+            string xpsFilePath = ToXps(sourceFilePath);
+            xpsToImage(xpsFilePath, destFolder);
         }
 
         #endregion

@@ -507,17 +507,17 @@ namespace Album
                 if (objDoc != null)
                 {
                     object saveChanges = Missing.Value;
-                    object destory = Missing.Value;
                     object originalFormat = Missing.Value;
-                    objDoc.Close(ref saveChanges, ref destory, ref originalFormat);
+                    object routeDocument = Missing.Value;
+                    objDoc.Close(ref saveChanges, ref originalFormat, ref routeDocument);
                     objDoc = null;
                 }
                 if (objWord != null)
                 {
                     object saveChanges = Missing.Value;
-                    object destory = Missing.Value;
                     object originalFormat = Missing.Value;
-                    objWord.Quit(ref saveChanges, ref destory, ref originalFormat);
+                    object routeDocument = Missing.Value;
+                    objWord.Quit(ref saveChanges, ref originalFormat, ref routeDocument);
                     objWord = null;
                 }
                 // Forcing a collection and waiting for finalizers releases the COM wrappers still
@@ -657,17 +657,17 @@ namespace Album
                 if (objDoc != null)
                 {
                     object saveChanges = Missing.Value;
-                    object destory = Missing.Value;
                     object originalFormat = Missing.Value;
-                    objDoc.Close(ref saveChanges, ref destory, ref originalFormat);
+                    object routeDocument = Missing.Value;
+                    objDoc.Close(ref saveChanges, ref originalFormat, ref routeDocument);
                     objDoc = null;
                 }
                 if (objWord != null)
                 {
                     object saveChanges = Missing.Value;
-                    object destory = Missing.Value;
                     object originalFormat = Missing.Value;
-                    objWord.Quit(ref saveChanges, ref destory, ref originalFormat);
+                    object routeDocument = Missing.Value;
+                    objWord.Quit(ref saveChanges, ref originalFormat, ref routeDocument);
                     objWord = null;
                 }
                 GC.Collect();

@@ -51,7 +51,7 @@ namespace Album
         /// Counts child cards that have raised LoadComplete. This card completes when the count
         /// reaches subAlbumCount, which excludes the Cover folder.
         /// </summary>
-        private int subAlumLoaded;    
+        private int subAlbumLoaded;    
         private int subAlbumCount;
 
         public AlbumCard()
@@ -191,13 +191,13 @@ namespace Album
         /// <param name="sender"></param>
         private void ac_LoadComplete(AlbumCard sender)
         {
-            this.subAlumLoaded++;
-            if (this.subAlumLoaded == subAlbumCount)
+            this.subAlbumLoaded++;
+            if (this.subAlbumLoaded == subAlbumCount)
             {
                 loadCompleted();
             }
             // Progress is written after the completion check.
-            this.tbLoadingProgress.Text = "进度：" + this.subAlumLoaded + "/" + this.subAlbumCount;
+            this.tbLoadingProgress.Text = "进度：" + this.subAlbumLoaded + "/" + this.subAlbumCount;
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace Album
         private int showingMediaIndex=-1;
         List<string> mediaFilePathList;
 
-        DispatcherTimer loadMeidaTimer;
+        DispatcherTimer loadMediaTimer;
         DispatcherTimer hideHeaderTimer;
 
         Hashtable mediaCache;
@@ -130,7 +130,7 @@ namespace Album
             this.inkCanvas.EditingMode = Microsoft.Surface.Presentation.Controls.SurfaceInkEditingMode.EraseByStroke;
 
             getStrokeColorFromColorRect(redPen);
-            getStrokeWidthFromeWidthRect(thinPen);
+            getStrokeWidthFromWidthRect(thinPen);
             
 
             psPhoto.SetViewMode(PageSliderViewMode.Small);
@@ -140,9 +140,9 @@ namespace Album
             imgMiddle = imgFullSize2;
             imgRight = imgFullSize3;
 
-            loadMeidaTimer = new DispatcherTimer();
-            loadMeidaTimer.Interval = TimeSpan.FromMilliseconds(20);
-            loadMeidaTimer.Tick += new EventHandler(loadMeidaTimer_Tick);
+            loadMediaTimer = new DispatcherTimer();
+            loadMediaTimer.Interval = TimeSpan.FromMilliseconds(20);
+            loadMediaTimer.Tick += new EventHandler(loadMediaTimer_Tick);
             hideHeaderTimer = new DispatcherTimer();
             hideHeaderTimer.Interval = TimeSpan.FromSeconds(3);
             hideHeaderTimer.Tick += new EventHandler(hideHeaderTimer_Tick);
@@ -185,7 +185,7 @@ namespace Album
         /// Adds one thumbnail per 20 ms tick, so a large folder loads without freezing the UI. The
         /// page slider stays locked until the last item is added and LoadCompleted fires.
         /// </summary>
-        void loadMeidaTimer_Tick(object sender, EventArgs e)
+        void loadMediaTimer_Tick(object sender, EventArgs e)
         {
             if (loadedMedia < mediaFilePathList.Count)
             {
@@ -200,7 +200,7 @@ namespace Album
             }
             else
             {
-                loadMeidaTimer.Stop();
+                loadMediaTimer.Stop();
                 psPhoto.IsLocked = false;
                 lbInfo.Visibility = Visibility.Collapsed;
                 if (_loadCompleteEvent != null)
@@ -219,7 +219,7 @@ namespace Album
         /// The selected width swatch is drawn 50 wide and the previous one goes back to 20. The
         /// stroke width is taken from the swatch's Height.
         /// </summary>
-        private void getStrokeWidthFromeWidthRect(Rectangle widthRect)
+        private void getStrokeWidthFromWidthRect(Rectangle widthRect)
         {
             if (currentWidthRect != null)
             {
@@ -361,7 +361,7 @@ namespace Album
                         mediaFilePathList.Add(files[i]);
                     }
                 }
-                loadMeidaTimer.Start();
+                loadMediaTimer.Start();
             }
             catch (Exception)
             {
@@ -997,15 +997,15 @@ namespace Album
             }
             if (sender == thinPen || sender == thinPenBack)
             {
-                getStrokeWidthFromeWidthRect(thinPen);
+                getStrokeWidthFromWidthRect(thinPen);
             }
-            else if (sender == mediaPen || sender == mediaPenBack)
+            else if (sender == mediumPen || sender == mediumPenBack)
             {
-                getStrokeWidthFromeWidthRect(mediaPen);
+                getStrokeWidthFromWidthRect(mediumPen);
             }
             else if (sender == widePen || sender == widePenBack)
             {
-                getStrokeWidthFromeWidthRect(widePen);
+                getStrokeWidthFromWidthRect(widePen);
             }
         }
 

@@ -51,7 +51,7 @@ namespace Album
                     Canvas.SetLeft(imgLogo, 170);
                     Canvas.SetLeft(albumBack, 329);
                     Canvas.SetTop(albumBack, 80);
-                    Canvas.SetTop(lbInfomation, 470);
+                    Canvas.SetTop(lbInformation, 470);
                     Canvas.SetLeft(imgUDRightBottom, 490);
                     Canvas.SetTop(imgUDRightBottom, 900);
                 }
@@ -209,7 +209,7 @@ namespace Album
                 else
                 {
                     psAlbums.IsLocked = false;
-                    lbInfomation.Visibility = Visibility.Hidden;
+                    lbInformation.Visibility = Visibility.Hidden;
                     // The saved value too, so going back from a nested level does not show the
                     // label again.
                     lbInfoOldVisibility = Visibility.Hidden;
@@ -238,7 +238,7 @@ namespace Album
             albumCard.Source = sourcePath;
             // albumLoadedCount has already been incremented, so the number shown is 1-based. For
             // example, the first of 5 folders reads "1" and "5".
-            lbInfomation.Content = "第" + albumLoadedCount + "个相册\"" + albumCard.AlbumName + "\"正在加载，共" + directories.Count() + "个相册需要加载，请稍候";
+            lbInformation.Content = "第" + albumLoadedCount + "个相册\"" + albumCard.AlbumName + "\"正在加载，共" + directories.Count() + "个相册需要加载，请稍候";
         }
 
         void albumCard_LoadComplete(AlbumCard sender)
@@ -286,7 +286,7 @@ namespace Album
         {
             if (System.IO.Directory.Exists(albumRootDir))
             {
-                lbInfomation.Visibility = Visibility.Visible;
+                lbInformation.Visibility = Visibility.Visible;
                 
                 // Only the immediate subfolders of the root become albums. An empty root starts
                 // one tick that loads nothing and just unlocks the slider.
@@ -298,7 +298,7 @@ namespace Album
             }
             else
             {
-                lbInfomation.Content = "未找到相册路径,请按\"Alt+F\"键调出配置窗口进行配置";
+                lbInformation.Content = "未找到相册路径,请按\"Alt+F\"键调出配置窗口进行配置";
             }
         }
 
@@ -311,8 +311,8 @@ namespace Album
                 // Saved only when leaving the root level, so the back button can restore the label
                 // there.
                 if (albumCardStack.Count == 1)
-                    lbInfoOldVisibility = lbInfomation.Visibility;
-                lbInfomation.Visibility = Visibility.Hidden;
+                    lbInfoOldVisibility = lbInformation.Visibility;
+                lbInformation.Visibility = Visibility.Hidden;
                 albumPageCanvas.Children.Clear();
                 // Subfolders take precedence. A card opens its page only when it has no
                 // subfolders.
@@ -353,22 +353,20 @@ namespace Album
             e.Handled = true;
         }
 
-        private void lbInfomation_SizeChanged(object sender, SizeChangedEventArgs e)
+        private void lbInformation_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            double oldLabelLeft = Canvas.GetLeft(lbInfomation);
-
             // Centres the label on the page canvas. For example, a canvas of 540 and a label of
             // 300 give a left of 120. A label at least as wide as the canvas is given the canvas
             // width and a left of 0.
-            double newLabelLeft =  (albumPageCanvas.ActualWidth - lbInfomation.ActualWidth) / 2;
+            double newLabelLeft =  (albumPageCanvas.ActualWidth - lbInformation.ActualWidth) / 2;
             if (newLabelLeft > 0)
             {
-                Canvas.SetLeft(lbInfomation, newLabelLeft);
+                Canvas.SetLeft(lbInformation, newLabelLeft);
             }
             else
             {
-                lbInfomation.Width = albumPageCanvas.ActualWidth;
-                Canvas.SetLeft(lbInfomation, 0);
+                lbInformation.Width = albumPageCanvas.ActualWidth;
+                Canvas.SetLeft(lbInformation, 0);
             }
         }
 
@@ -529,7 +527,7 @@ namespace Album
                 // Back at the root, the label is restored and the back button is hidden again.
                 if (albumCardStack.Count == 1)
                 {
-                    lbInfomation.Visibility = lbInfoOldVisibility;
+                    lbInformation.Visibility = lbInfoOldVisibility;
                     System.Windows.Media.Animation.Storyboard sb = this.Resources["albumBackHide"] as System.Windows.Media.Animation.Storyboard;
                     sb.Begin();
                 }

@@ -815,7 +815,7 @@ namespace Album
                 // Indexing the dots assumes pageCodeCanvas holds exactly totalPageCount ellipses
                 // in page order. With 3 pages, index 2 wraps to 0.
                 ellipse = pageCodeCanvas.Children[currentPageIndex] as Ellipse;
-                hightlightPageCode(ellipse);
+                highlightPageCode(ellipse);
             }
         }
 
@@ -867,7 +867,7 @@ namespace Album
                 // Index 0 wraps to totalPageCount - 1. Adding totalPageCount first keeps the %
                 // operand non-negative.
                 ellipse = pageCodeCanvas.Children[currentPageIndex] as Ellipse;
-                hightlightPageCode(ellipse);
+                highlightPageCode(ellipse);
             }
         }
 
@@ -875,7 +875,7 @@ namespace Album
 
         #region pageCode
 
-        private void hightlightPageCode(Ellipse pageCode)
+        private void highlightPageCode(Ellipse pageCode)
         {
             pageCode.Fill = pageCodeHighlightBrush;
         }

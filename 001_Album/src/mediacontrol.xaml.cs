@@ -62,13 +62,13 @@ namespace Album
             // The extension is the text after the last dot, lowercased: "a.b.MP4" gives "mp4". A
             // name with no dot yields the whole name, which matches no type.
             string[] pathSplit = fileName.Split('.');
-            string fileExtention = pathSplit[pathSplit.Count() - 1].ToLower();
+            string fileExtension = pathSplit[pathSplit.Count() - 1].ToLower();
 
-            if ((fileExtention.Equals("jpg")) || (fileExtention.Equals("png")) || (fileExtention.Equals("bmp")) || (fileExtention.Equals("jpeg")) || (fileExtention.Equals("gif")))
+            if ((fileExtension.Equals("jpg")) || (fileExtension.Equals("png")) || (fileExtension.Equals("bmp")) || (fileExtension.Equals("jpeg")) || (fileExtension.Equals("gif")))
                 return MediaType.Image;
-            if (fileExtention.Equals("mp3"))
+            if (fileExtension.Equals("mp3"))
                 return MediaType.Audio;
-            if ((fileExtention.Equals("wmv")) || (fileExtention.Equals("avi")) || (fileExtention.Equals("mp4")) || (fileExtention.Equals("mpeg")) || (fileExtention.Equals("mpg")) || (fileExtention.Equals("mov")))
+            if ((fileExtension.Equals("wmv")) || (fileExtension.Equals("avi")) || (fileExtension.Equals("mp4")) || (fileExtension.Equals("mpeg")) || (fileExtension.Equals("mpg")) || (fileExtension.Equals("mov")))
                 return MediaType.Video;
             // For None, SetMedia changes neither the image nor the media element.
             return MediaType.None;

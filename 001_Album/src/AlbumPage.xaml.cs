@@ -1120,8 +1120,7 @@ namespace Album
                 //按照比例缩放图片的绘图矩形
                 Rect backgroundRect = new Rect(realRelativeX, realRelativeY, realRelativeWidth,
                  realRelativeHeight);
-                int x = 0, y = 0, width = screenWidth, height = screenHeight;
-                Rect foregroundRelativeRect = new Rect((double)x, (double)y, width, height);
+                Rect foregroundRelativeRect = new Rect(0, 0, screenWidth, screenHeight);
                 RenderTargetBitmap rtb = new RenderTargetBitmap(screenWidth, screenHeight, 96d, 96d, PixelFormats.Default);
                 DrawingVisual dv = new DrawingVisual();
 
